@@ -66,7 +66,7 @@ public class PlayerController : MonoBehaviour
 
         if (state == GameState.Cinematic)
         {
-            // Hides the damage panel during cinematics even when health is DYING.
+            // Hides the damage panel during cinematics even when health is Low.
             panelDamage.gameObject.SetActive(false);
             panelDamage.enabled = false;
         }
@@ -78,13 +78,13 @@ public class PlayerController : MonoBehaviour
     private void HandleHealthStateChange(HealthState state)
     {
         // The passed state is ignored and the current state is read from the singleton instead.
-        if (HealthScript.SharedInstance.GetHealthState() == HealthState.DYING)
+        if (HealthScript.SharedInstance.GetHealthState() == HealthState.Low)
         {
             _animator.Play("shipDamage");
             panelDamage.gameObject.SetActive(true);
         }
 
-        if (HealthScript.SharedInstance.GetHealthState() != HealthState.DYING)
+        if (HealthScript.SharedInstance.GetHealthState() != HealthState.Low)
         {
             _animator.Play("shipCopperAnim");
             panelDamage.gameObject.SetActive(false);

@@ -8,7 +8,7 @@ public class ScriptOnclick : MonoBehaviour, IPointerClickHandler
 {
     public Canvas canvasIntro;
     /// <summary>
-    /// Defaults to the enum's first value, which must be StartState for the sequence to begin at
+    /// Defaults to the enum's first value, Controls, so the sequence begins at
     /// the controls panel.
     /// </summary>
     private IntroductionState _currentIntroductionState;
@@ -18,7 +18,7 @@ public class ScriptOnclick : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (_currentIntroductionState == IntroductionState.StartState)
+        if (_currentIntroductionState == IntroductionState.Controls)
         {
             _currentIntroductionState = IntroductionState.Introduction;
 
