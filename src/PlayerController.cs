@@ -125,6 +125,12 @@ public class PlayerController : MonoBehaviour
             Fire();
         };
 
+        _shootRadialAction.performed += ctx =>
+        {
+            // Throws the net, the only way fish are caught.
+            ShootNet();
+        };
+
         _steamWaveAction.performed += ctx =>
         {
             // The steam wave has no cooldown check here; every press spawns a wave and resets the

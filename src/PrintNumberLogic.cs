@@ -39,8 +39,7 @@ public class PrintNumberLogic : MonoBehaviour
         _timeCount += Time.deltaTime;
         if (_timeCount > _timeSlot)
         {
-            // Only decreases animate; a higher health value is set at once without changing the
-            // text.
+            // Only decreases animate; a higher health value is drawn at once.
             if (_targetHealth != _previousHealth)
             {
                 if (_targetHealth < _previousHealth)
@@ -53,6 +52,7 @@ public class PrintNumberLogic : MonoBehaviour
                 if (_targetHealth >= _previousHealth)
                 {
                     _previousHealth = _targetHealth;
+                    Id(_previousHealth);
                     _timeCount = 0;
                 }
             }

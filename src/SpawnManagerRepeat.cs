@@ -73,9 +73,8 @@ public class SpawnManagerRepeat : MonoBehaviour
          SetCurrentRound(roundState.cinematic);
 
 
-         // Stops one short of the end, so the last creature survives; both lists hold the same
-         // objects, so each is destroyed twice.
-         for (int i = 0; i < _allCreatures.Count - 1; i++)
+         // Both lists hold the same objects, so each is destroyed twice.
+         for (int i = 0; i < _allCreatures.Count; i++)
          {
                
             Destroy(_allCreatures[i].gameObject);
