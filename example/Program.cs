@@ -349,7 +349,7 @@ public class Game
                + $" | health {health.healthCount} {health.GetHealthState()} shown {Shown(HealthNumber)} damage panel {OnOff(GameObject.Find("DamagePanel") != null)}"
                + $" | fish {FishCounterScript.SharedInstance.fishCount} refill {Fill("HealthButton")} steam {Fill("SteamButton")}"
                + $" | poison {Poison} overlays {Steins.Count(s => s.images[0].color.a > 0)} weeds {Count(o => o.CompareTag("Seaweed"))} saved {Spawner.snapshot.positions.Count}"
-               + $" | round {Round} creatures {Creatures().Count()} nearest {Nearest()}"
+               + $" | round {Round} creatures {Creatures().Count()} nearest fish {Nearest("Fish")} robot {Nearest("Robot")}"
                + $" hud {OnOff(Hud.transform.Cast<Transform>().Any(t => t.gameObject.activeSelf))} light {OnOff(Light.GetComponent<Light2D>().enabled)}"
                + $" | camera {At(Camera.gameObject)} pack {At(Pack)} particles {At(Particles)} shader light ({light.x:0.00}, {light.y:0.00})"
                + $" | engine pitch {EngineSound.pitch:0.00} volume {EngineSound.volume:0.00} clicks {Clicks.oneShots.Count} water {Water.oneShots.Count}"
@@ -365,9 +365,10 @@ public class Game
         UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
             .Where(o => o.CompareTag("Fish") || o.CompareTag("Robot") || o.CompareTag("Enemy"));
 
-    private string Nearest() =>
-        Creatures().OrderBy(o => ((Vector2)(o.transform.position - Ship.transform.position)).magnitude)
-            .Select(o => $"{o.tag} {At(o)}").FirstOrDefault() ?? "-";
+    private string Nearest(string tag) =>
+        Creatures().Where(o => o.CompareTag(tag))
+            .OrderBy(o => ((Vector2)(o.transform.position - Ship.transform.position)).magnitude)
+            .Select(At).FirstOrDefault() ?? "-";
 
     private static int Count(Func<GameObject, bool> match) => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => match(t.gameObject));
 }
