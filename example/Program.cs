@@ -146,7 +146,7 @@ public class Game
 
         // Seaweed: one drifting weed, and a spawner that adds one every 5 seconds in game.
         var sceneWeed = Create("Seaweed", -3.5f, 4, "Seaweed");
-        sceneWeed.AddComponent<CircleCollider2D>().isTrigger = true;
+        Collider(sceneWeed, 0.5f, true);
         sceneWeed.AddComponent<SeaweedScript>();
         Spawner = Create("SeaweedSpawner", 0, 12).AddComponent<SeaweedSpawner>();
         Spawner.seaweeds = new List<GameObject> { weed };
@@ -175,14 +175,14 @@ public class Game
         // The world: a rock left of the start, the finish zone far above, the death zone below.
         var rock = Create("Rock", -4, 0, "Rocks");
         rock.layer = RocksLayer;
-        rock.AddComponent<CircleCollider2D>().radius = 1.5f;
+        Collider(rock, 1.5f, false);
         rock.AddComponent<RockScript>().player = Ship;
         var finish = Create("FinishZone", 0, 230);
         finish.AddComponent<OnTriggerFinishZone>().gameManager = gameManager;
-        Zone(finish, 20);
+        Collider(finish, 20, true);
         var death = Create("DeathZone", 0, -15);
         death.AddComponent<OnTriggerDies>();
-        Zone(death, 5);
+        Collider(death, 5, true);
         Light = Create("CinematicLight");
         Light.AddComponent<Light2D>();
         Light.AddComponent<ShowLightOnGameState>();
@@ -240,20 +240,15 @@ public class Game
         prefab.AddComponent<SpriteRenderer>();
         prefab.AddComponent<Rigidbody2D>();
         if (radius > 0)
-        {
-            var collider = prefab.AddComponent<CircleCollider2D>();
-            collider.radius = radius;
-            collider.isTrigger = trigger;
-        }
-
+            Collider(prefab, radius, trigger);
         return prefab;
     }
 
-    private static void Zone(GameObject zone, float radius)
+    private static void Collider(GameObject target, float radius, bool trigger)
     {
-        var collider = zone.AddComponent<CircleCollider2D>();
+        var collider = target.AddComponent<CircleCollider2D>();
         collider.radius = radius;
-        collider.isTrigger = true;
+        collider.isTrigger = trigger;
     }
 
     /// <summary>Sets a private [SerializeField] field, as the Inspector does.</summary>
@@ -361,14 +356,16 @@ public class Game
     private static string Played(GameObject o) => o.GetComponent<Animator>().played.LastOrDefault() ?? "-";
     private static string Shown(GameObject o) => new string(o.GetComponent<TextMeshProUGUI>().text.Where(char.IsDigit).ToArray());
     private static string Fill(string name) => GameObject.Find(name)?.GetComponent<Image>().fillAmount.ToString("0.00") ?? "-";
+    private static IEnumerable<GameObject> Objects() =>
+        UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
+
     private static IEnumerable<GameObject> Creatures() =>
-        UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
-            .Where(o => o.CompareTag("Fish") || o.CompareTag("Robot") || o.CompareTag("Enemy"));
+        Objects().Where(o => o.CompareTag("Fish") || o.CompareTag("Robot") || o.CompareTag("Enemy"));
 
     private string Nearest(string tag) =>
         Creatures().Where(o => o.CompareTag(tag))
             .OrderBy(o => ((Vector2)(o.transform.position - Ship.transform.position)).magnitude)
             .Select(At).FirstOrDefault() ?? "-";
 
-    private static int Count(Func<GameObject, bool> match) => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => match(t.gameObject));
+    private static int Count(Func<GameObject, bool> match) => Objects().Count(match);
 }
