@@ -344,8 +344,8 @@ public class Game
                + $" | health {health.healthCount} {health.GetHealthState()} shown {Shown(HealthNumber)} damage panel {OnOff(GameObject.Find("DamagePanel") != null)}"
                + $" | fish {FishCounterScript.SharedInstance.fishCount} refill {Fill("HealthButton")} steam {Fill("SteamButton")}"
                + $" | poison {Poison} overlays {Steins.Count(s => s.images[0].color.a > 0)} weeds {Count(o => o.CompareTag("Seaweed"))} saved {Spawner.snapshot.positions.Count}"
-               + $" | round {Round} creatures {Creatures().Count()} nearest fish {Nearest("Fish")} robot {Nearest("Robot")}"
-               + $" hud {OnOff(Hud.transform.Cast<Transform>().Any(t => t.gameObject.activeSelf))} light {OnOff(Light.GetComponent<Light2D>().enabled)}"
+               + $" | round {Round} creatures {Creatures().Count()} nearest fish {Nearest("Fish")} robot {Nearest("Robot")} enemy {Nearest("Enemy")}"
+               + $" hud {OnOff(Hud.transform.Cast<Transform>().Any(t => t.gameObject.activeSelf))} heads-up {GameObject.Find("PosonHeadsUp")?.GetComponent<Animator>().triggers.LastOrDefault() ?? "-"} light {OnOff(Light.GetComponent<Light2D>().enabled)}"
                + $" | camera {At(Camera.gameObject)} pack {At(Pack)} particles {At(Particles)} shader light ({light.x:0.00}, {light.y:0.00})"
                + $" | engine pitch {EngineSound.pitch:0.00} volume {EngineSound.volume:0.00} clicks {Clicks.oneShots.Count} water {Water.oneShots.Count}"
                + $" | number {Shown(Number)} tool {(GameObject.Find("Tool") == null ? "gone" : "on")} level {tool.currentUpgradeLevel} range {tool.rangeRadius} upgrade {tool.upgradeCost} sell {tool.sellCost} sprite {Tool.GetComponent<SpriteRenderer>().sprite?.name ?? "-"}";

@@ -76,9 +76,10 @@ public class RadialShoot : MonoBehaviour
             {
                 if (m_Colliders[i].CompareTag("Fish"))
                 {
-                    // Runs every frame that a fish overlaps the circle, so one fish can count more
-                    // than once before its destroy 3 seconds later.
+                    // The caught fish's collider is turned off, so the overlap finds it, and counts it,
+                    // only once before its destroy 3 seconds later.
                     FishCounterScript.SharedInstance.fishCount++;
+                    m_Colliders[i].enabled = false;
                     Debug.Log("Execute suction");
                     // Parenting drags the fish with the net while keeping its world position.
                     m_Colliders[i].gameObject.transform.SetParent(transform, true);

@@ -71,7 +71,7 @@ public class JobTests
         var fish = Scene.Thing("Fish", 0, 3);
         Scene.Press(game, "rightButton");
         game.Wait(1);
-        Assert.True(FishCounterScript.SharedInstance.fishCount > 0);
+        Assert.Equal(1, FishCounterScript.SharedInstance.fishCount);
         Assert.Equal("Net", fish.transform.parent.name);
         game.Wait(3);
         Assert.Null(GameObject.Find("TestFish"));
