@@ -29,12 +29,6 @@ public class HealthScript : MonoBehaviour
         _currentHealthState = GetHealthState();
     }
 
-    private void Start()
-    {
-        // Gives the display its starting value.
-        onHealthChange.Invoke();
-    }
-
     /// <summary>
     /// Low up to a third of maxHealth, Medium up to two thirds, High above.
     /// </summary>

@@ -6,7 +6,7 @@ public class ParticleFollow : MonoBehaviour
 
     void Update()
     {
-        if (player.transform != null)
+        if (player != null)
         {
             // Keeps the effect 3 units above the player on y.
             transform.position = new Vector3(player.position.x, player.position.y + 3, player.position.z);

@@ -229,14 +229,8 @@ public class PlayerController : MonoBehaviour
         transform.rotation = RotateShip();
         
         _counterUntilNextLaser -= Time.deltaTime;
-        // Each MoveWithSlide call moves the ship again when touching rocks, so one frame can slide
-        // the ship up to three times.
-        if (MoveWithSlide(_inputMovement))
-        {
-            MoveWithSlide(_inputMovement);
-        }
-
-        // The free movement runs only when no rock lies within skinWidth in the input direction.
+        // The free movement runs only when no rock lies within skinWidth in the input direction;
+        // MoveWithSlide moves the ship along the rock once a frame.
         if (!MoveWithSlide(_inputMovement))
         {
             MoveShip();
@@ -344,17 +338,17 @@ public class PlayerController : MonoBehaviour
         Quaternion newRot = Quaternion.Slerp(transform.rotation, desiredRotation,
             Time.deltaTime * rotationSpeed * adjustedRotationSpeed);
         playerDirection = playerDirection.normalized;
-        playerDirection = desiredRotation * playerDirection;
+        // The ship's up axis turned toward the mouse, taken afresh each frame.
+        playerDirection = desiredRotation * Vector3.up;
         return newRot;
     }
 
     public void ShootNet()
     {
         Vector2 direction = playerDirection;
-        Instantiate(projectile, transform.position, transform.rotation);
-        // This writes the direction onto the prefab, so it reaches the next spawn and not the one
-        // just created.
-        projectile.GetComponent<RadialShoot>().playerDirection = direction;
+        var net = Instantiate(projectile, transform.position, transform.rotation);
+        // The direction goes to the net just spawned; its Start reads it on the next frame.
+        net.GetComponent<RadialShoot>().playerDirection = direction;
     }
 
     void MoveShip()

@@ -10,8 +10,7 @@ public class PrintNumberLogic : MonoBehaviour
     private HealthScript _healthScript;
     private int _previousHealth;
     /// <summary>
-    /// Starts at 0 until OnHealthChangeNumberDis runs, so with positive health the first slots
-    /// count the display down toward 0.
+    /// Starts at the health read in Awake, then follows OnHealthChangeNumberDis.
     /// </summary>
     private int _targetHealth;
     private readonly float _timeSlot = 0.1f;
@@ -31,6 +30,7 @@ public class PrintNumberLogic : MonoBehaviour
         // Reads the singleton in Awake, so HealthScript must already be initialised, or this
         // throws.
         _previousHealth = (int)_healthScript.healthCount;
+        _targetHealth = _previousHealth;
     }
 
     // Update is called once per frame

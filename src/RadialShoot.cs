@@ -23,7 +23,7 @@ public class RadialShoot : MonoBehaviour
     {
         _player = GameObject.FindGameObjectWithTag("Player");
         _rb = GetComponent<Rigidbody2D>();
-        // Negating y mirrors the angle; the first direction comes from the prefab's field.
+        // Negating y mirrors the angle; the direction is the one the player set on this net.
         var angle = Mathf.Atan2(-playerDirection.y, playerDirection.x) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
     }

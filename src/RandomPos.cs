@@ -35,17 +35,14 @@ public class RandomPos : MonoBehaviour
             // Random.Range accepts min greater than max, so this gives x in plus or minus 7.5
             // around the object.
             _randX = Random.Range(_highXRange, -_highXRange) + transform.position.x;
-            // _randY stores the result, so the next call's y range uses the offset position and
-            // not the first 10.
-            _randY = Random.Range(_randY, -_randY) + transform.position.y;
-            _spawnPos = new Vector2(_randX, _randY);
+            // y in plus or minus _randY around the object; _randY itself stays the range.
+            _spawnPos = new Vector2(_randX, Random.Range(_randY, -_randY) + transform.position.y);
         }
         else if (!_isLowRange)
         {
             _isLowRange = true;
             _randX = Random.Range(_lowXRange, -_lowXRange) + transform.position.x;
-            _randY = Random.Range(_randY, -_randY) + transform.position.y;
-            _spawnPos = new Vector2(_randX, _randY);
+            _spawnPos = new Vector2(_randX, Random.Range(_randY, -_randY) + transform.position.y);
         }
 
         return _spawnPos;

@@ -120,8 +120,7 @@ public class SeaweedSpawner : MonoBehaviour
     
     
     /// <summary>
-    /// Appends every spawned weed's current position to the snapshot; calling it twice stores
-    /// duplicates.
+    /// Appends the current position of every weed spawned since the last click to the snapshot.
     /// </summary>
     public void OnClickUpdateList()
     {
@@ -130,6 +129,8 @@ public class SeaweedSpawner : MonoBehaviour
             snapshot.positions.Add(seaweedsSave[i].transform.position);
             
         }
+        // Saved weeds leave the list, so a second click does not store them again.
+        seaweedsSave.Clear();
         
     }
 }

@@ -34,9 +34,9 @@ public class ShipAudio : MonoBehaviour
     void Update()
     {
         // Speed is distance per frame over delta time, normalised by the threshold; e.g. 10
-        // units/s with threshold 20 gives 0.5.
-        var speed = Mathf.Clamp01((transform.position - _lastPosition).magnitude /
-                                  Time.deltaTime / maxSpeedThreshold);
+        // units/s with threshold 20 gives 0.5; with time stopped it is 0.
+        var speed = Time.deltaTime > 0 ? Mathf.Clamp01((transform.position - _lastPosition).magnitude /
+                                                       Time.deltaTime / maxSpeedThreshold) : 0f;
 
         if (engineSource != null)
         {

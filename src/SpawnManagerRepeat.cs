@@ -62,6 +62,11 @@ public class SpawnManagerRepeat : MonoBehaviour
       GameManager.OnGameStateChange += HandleGameStateChange;
    }
 
+   private void OnDisable()
+   {
+      GameManager.OnGameStateChange -= HandleGameStateChange;
+   }
+
    void HandleGameStateChange(GameState state)
    {
 
@@ -80,6 +85,8 @@ public class SpawnManagerRepeat : MonoBehaviour
             Destroy(_allCreatures[i].gameObject);
             Destroy(_allCreaturesUI[i].gameObject);
          }
+         _allCreatures.Clear();
+         _allCreaturesUI.Clear();
       }
       
    }

@@ -42,8 +42,8 @@ public class WeaponAudio : MonoBehaviour
     {
         float angularDistanceThisFrame = Quaternion.Angle(transform.rotation, _lastRotation);
         // Degrees per second this frame, e.g. 5 degrees in 0.01 s gives 500, which with the
-        // default threshold of 1000 is a speed ratio of 0.5.
-        float currentDegreesPerSecond = angularDistanceThisFrame / Time.deltaTime;
+        // default threshold of 1000 is a speed ratio of 0.5; with time stopped it is 0.
+        float currentDegreesPerSecond = Time.deltaTime > 0 ? angularDistanceThisFrame / Time.deltaTime : 0f;
 
         //Accumulate the rotation
         _accumulatedAngle += angularDistanceThisFrame;

@@ -125,8 +125,8 @@ public class WeaponControllerB : MonoBehaviour
 
         playerDirection = playerDirection.normalized;
 
-        //this we as gonna apply to shooting
-        playerDirection = rotation2 * playerDirection;
+        //this we as gonna apply to shooting: the weapon's up axis turned toward the mouse
+        playerDirection = rotation2 * Vector3.up;
 
         // playerDirection uses the target rotation, while the returned rotation still lags behind
         // it.
@@ -149,9 +149,9 @@ public class WeaponControllerB : MonoBehaviour
     {
         // Create position offset for laser start so we don't collide with weapoin itself
         var _laserOffsetStartPos = transform.position; // start shoot position weapon
-        // Undoes the +90 used when rotating, giving the barrel direction in degrees for the cos
-        // and sin below.
-        var weaponRotationAngle = transform.localEulerAngles.z - 90;
+        // The barrel is the up axis, 90 degrees past the rotation's angle, so this is the barrel
+        // direction in degrees for the cos and sin below.
+        var weaponRotationAngle = transform.localEulerAngles.z + 90;
 
         // Offset of laserStartDistance along the barrel, e.g. angle 0 and distance 1 gives (1, 0)
         // before adding the weapon position.

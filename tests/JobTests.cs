@@ -37,13 +37,19 @@ public class JobTests
         var rock = GameObject.Find("Rock").transform.position;
         game.Command("hold a");
         var closest = float.MaxValue;
+        var slide = 0f;
         for (var i = 0; i < 6 * 60; i++)
         {
+            var from = game.Ship.transform.position;
             game.Wait(1 / 60f);
             closest = Mathf.Clamp(((Vector2)(game.Ship.transform.position - rock)).magnitude, 0, closest);
+            if (Player(game).timeCounter > 0)
+                slide = System.Math.Max(slide, ((Vector2)(game.Ship.transform.position - from)).magnitude);
         }
 
         Assert.True(closest > 1.3f);
+        // Along the rock the ship moves once a frame, at 2 units a second at most.
+        Assert.InRange(slide, 0.001f, 2 / 60f + 0.0001f);
         Assert.True(game.Ship.transform.position.x < rock.x);
     }
 
@@ -69,7 +75,11 @@ public class JobTests
     {
         var game = Scene.Start();
         var fish = Scene.Thing("Fish", 0, 3);
+        game.Command("mouse 1500 1000");
+        game.Wait(0.05f);
         Scene.Press(game, "rightButton");
+        // The pointer is up and right at (5, 4.26) from the ship; the net mirrors that angle.
+        Assert.Equal(319.6f, GameObject.Find("Net").transform.eulerAngles.z, 0);
         game.Wait(1);
         Assert.Equal(1, FishCounterScript.SharedInstance.fishCount);
         Assert.Equal("Net", fish.transform.parent.name);
@@ -115,6 +125,8 @@ public class JobTests
     {
         var game = Scene.Start();
         var robot = Scene.Thing("Robot", 50, 0);
+        game.Wait(1);
+        Assert.Equal("10", Shown(game.HealthNumber));
         for (var hit = 0; hit < 4; hit++)
         {
             Scene.Place(robot, 0, 0);
@@ -161,10 +173,10 @@ public class JobTests
     {
         var game = Scene.Start();
         game.Wait(5.1f);
-        Assert.Single(game.Spawner.seaweedsSave);
-        Assert.Equal(game.Spawner.transform, game.Spawner.seaweedsSave[0].transform.parent);
+        var spawned = Assert.Single(game.Spawner.seaweedsSave);
+        Assert.Equal(game.Spawner.transform, spawned.transform.parent);
         Assert.Null(game.Command("call SeaweedSpawner OnClickUpdateList"));
-        Assert.Equal(game.Spawner.seaweedsSave[0].transform.position, game.Spawner.snapshot.positions.Single());
+        Assert.Equal(spawned.transform.position, game.Spawner.snapshot.positions.Single());
         var weeds = Scene.Count("Seaweed");
         GameManager.Instance.UpdateGameState(GameState.InGame);
         Assert.Equal(weeds + 1, Scene.Count("Seaweed"));

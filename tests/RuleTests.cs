@@ -83,7 +83,10 @@ public class RuleTests
 
         var point = GameObject.Find("SpawnPoint02").GetComponent<RandomPos>();
         var x = point.transform.position.x;
-        var offsets = Enumerable.Range(0, 40).Select(_ => point.OrderPosition().x - x).ToList();
+        var y = point.transform.position.y;
+        var positions = Enumerable.Range(0, 40).Select(_ => point.OrderPosition()).ToList();
+        var offsets = positions.Select(p => p.x - x).ToList();
+        Assert.All(positions, p => Assert.InRange(p.y - y, -10, 10));
         var narrow = offsets.Where((_, i) => i % 2 == 0).All(d => d >= -2.5f && d <= 2.5f) ? 0 : 1;
         Assert.All(offsets.Where((_, i) => i % 2 == narrow), d => Assert.InRange(d, -2.5f, 2.5f));
         Assert.All(offsets, d => Assert.InRange(d, -7.5f, 7.5f));
@@ -91,7 +94,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void StateListenersIgnoreARepeatedState()
+    public void StateListenersIgnoreARepeatedStateAndAGoneSpawnerHearsNone()
     {
         var game = Scene.Start();
         game.Ship.transform.localScale = Vector3.one;
@@ -102,6 +105,15 @@ public class RuleTests
         GameManager.Instance.UpdateGameState(GameState.InGame);
         Assert.Equal(0.5f, game.Ship.transform.localScale.x);
         Assert.True(game.Ship.GetComponent<PlayerController>().enabled);
+
+        // A spawner that is gone no longer answers the state: no cinematic round is raised.
+        Object.Destroy(GameObject.Find("Creatures"));
+        game.Wait(0.05f);
+        var rounds = new List<roundState>();
+        SpawnManagerRepeat.RoundStateChanged += rounds.Add;
+        GameManager.Instance.UpdateGameState(GameState.Cinematic);
+        SpawnManagerRepeat.RoundStateChanged -= rounds.Add;
+        Assert.Empty(rounds);
     }
 
     [Fact]
