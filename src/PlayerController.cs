@@ -316,9 +316,9 @@ public class PlayerController : MonoBehaviour
     {
         Vector3 mouseScreenPosition = Mouse.current.position.ReadValue();
         Vector3 mouseWorldPosition = mainCamera.ScreenToWorldPoint(mouseScreenPosition);
-        var stickRot = transform.position;
-        var dirX = stickRot.x - mouseWorldPosition.x;
-        var dirY = stickRot.y - mouseWorldPosition.y;
+        var shipPosition = transform.position;
+        var dirX = shipPosition.x - mouseWorldPosition.x;
+        var dirY = shipPosition.y - mouseWorldPosition.y;
         // Mixes the input's horizontal part with the mouse offset's vertical part; this is the
         // direction the slide follows.
         _directionN = new Vector3(_inputMovement.x, dirY, 0).normalized;
@@ -364,9 +364,9 @@ public class PlayerController : MonoBehaviour
             _inputMovement.Normalize();
         }
 
-        float smoothTimeCounter = 0.5f;
+        float smoothTime = 0.5f;
         // Smoothing lasts about 0.5 seconds, so the ship keeps drifting briefly after input stops.
-        _smoothedMovement = Vector2.SmoothDamp(_smoothedMovement, _inputMovement, ref _currentVel, smoothTimeCounter);
+        _smoothedMovement = Vector2.SmoothDamp(_smoothedMovement, _inputMovement, ref _currentVel, smoothTime);
         if (_smoothedMovement.magnitude > 0.01f)
         {
             if (_inputMovement.magnitude > 0.1f)
@@ -400,8 +400,8 @@ public class PlayerController : MonoBehaviour
 
     public bool IsAccelerating()
     {
-        var inputMag = _movementAction.ReadValue<Vector2>().normalized;
-        if (inputMag.magnitude > 0.1f)
+        var inputDirection = _movementAction.ReadValue<Vector2>().normalized;
+        if (inputDirection.magnitude > 0.1f)
         {
             return true;
         }

@@ -57,10 +57,10 @@ public class PowerButtonHealth : MonoBehaviour
         // fish show 60 percent.
         if (fishMeter.GetFishScore() < 5)
         {
-            var cuentaHeart = fishMeter.GetFishScore() * 0.2f;
+            var targetFill = fishMeter.GetFishScore() * 0.2f;
             // Moves a deltaTime share of the gap each frame, so the fill eases in instead of
             // jumping.
-            var fillOp = Mathf.Lerp(healthButtonSlider.fillAmount, cuentaHeart, Time.deltaTime);
+            var fillOp = Mathf.Lerp(healthButtonSlider.fillAmount, targetFill, Time.deltaTime);
             healthButtonSlider.fillAmount = fillOp;
         }
 

@@ -24,9 +24,9 @@ public abstract class PowerButtonLogic : MonoBehaviour, IPointerClickHandler
     /// <summary>
     /// Stores the tool shared by all buttons; the last call wins.
     /// </summary>
-    public static void SetActiveTower(ToolScript newToolState)
+    public static void SetActiveTower(ToolScript newTool)
     {
-        CurrentActiveTool = newToolState;
+        CurrentActiveTool = newTool;
     }
 
     public void SetToolState(ToolState newState)

@@ -9,8 +9,8 @@ using UnityEngine.SocialPlatforms;
 public class PrintNumber : MonoBehaviour
 {
     public TextMeshProUGUI textDisplay;
-    private int _targetHealth = 5;
-    private int _previousHealth = 10;
+    private int _targetNumber = 5;
+    private int _previousNumber = 10;
     private readonly float _timeSlot = 0.1f;
     private float _timeCount;
     private string _updateEditString;
@@ -30,29 +30,29 @@ public class PrintNumber : MonoBehaviour
         {
             // Decreases go one step per slot; an increase or equal value jumps straight to the
             // target without redrawing.
-            if (_targetHealth != _previousHealth)
+            if (_targetNumber != _previousNumber)
             {
-                if (_targetHealth < _previousHealth)
+                if (_targetNumber < _previousNumber)
                 {
-                    _previousHealth--;
+                    _previousNumber--;
                     // The value is used as a sprite index, so the TextMeshPro sprite asset needs a
                     // sprite for each index.
-                    Id(_previousHealth);
+                    ShowSprite(_previousNumber);
                     _timeCount = 0;
                 }
 
-                if (_targetHealth >= _previousHealth)
+                if (_targetNumber >= _previousNumber)
                 {
-                    _previousHealth = _targetHealth;
+                    _previousNumber = _targetNumber;
                     _timeCount = 0;
                 }
             }
         }
     }
 
-    void Id(int i)
+    void ShowSprite(int index)
     {
-        _numberString = "<sprite index=" + i.ToString() + ">";
+        _numberString = "<sprite index=" + index.ToString() + ">";
 
         Print();
     }
@@ -66,7 +66,7 @@ public class PrintNumber : MonoBehaviour
     public void OnUpdateNumber()
     {
         // Restarts the count from 10 down to 1, about 0.9 seconds at one step per 0.1 seconds.
-        _targetHealth = 1;
-        _previousHealth = 10;
+        _targetNumber = 1;
+        _previousNumber = 10;
     }
 }

@@ -45,24 +45,24 @@ public class PrintNumberLogic : MonoBehaviour
                 if (_targetHealth < _previousHealth)
                 {
                     _previousHealth--;
-                    Id(_previousHealth);
+                    ShowSprite(_previousHealth);
                     _timeCount = 0;
                 }
 
                 if (_targetHealth >= _previousHealth)
                 {
                     _previousHealth = _targetHealth;
-                    Id(_previousHealth);
+                    ShowSprite(_previousHealth);
                     _timeCount = 0;
                 }
             }
         }
     }
 
-    void Id(int i)
+    void ShowSprite(int index)
     {
         // Health is used as a sprite index, so there must be a sprite for each possible value.
-        _numberString = "<sprite index=" + i.ToString() + ">";
+        _numberString = "<sprite index=" + index.ToString() + ">";
         PrintNumber();
     }
 

@@ -69,21 +69,21 @@ public class RadialShoot : MonoBehaviour
         }
 
         // rangeRadius is an int with no default, so a prefab left at 0 catches almost nothing.
-        var m_Colliders = Physics2D.OverlapCircleAll(transform.position, rangeRadius);
-        if (m_Colliders.Length != 0)
+        var colliders = Physics2D.OverlapCircleAll(transform.position, rangeRadius);
+        if (colliders.Length != 0)
         {
-            for (int i = 0; i < m_Colliders.Length; i++)
+            for (int i = 0; i < colliders.Length; i++)
             {
-                if (m_Colliders[i].CompareTag("Fish"))
+                if (colliders[i].CompareTag("Fish"))
                 {
                     // The caught fish's collider is turned off, so the overlap finds it, and counts it,
                     // only once before its destroy 3 seconds later.
                     FishCounterScript.SharedInstance.fishCount++;
-                    m_Colliders[i].enabled = false;
+                    colliders[i].enabled = false;
                     Debug.Log("Execute suction");
                     // Parenting drags the fish with the net while keeping its world position.
-                    m_Colliders[i].gameObject.transform.SetParent(transform, true);
-                    Destroy(m_Colliders[i].gameObject, 3f);
+                    colliders[i].gameObject.transform.SetParent(transform, true);
+                    Destroy(colliders[i].gameObject, 3f);
                 }
             }
         }

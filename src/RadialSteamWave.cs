@@ -21,17 +21,17 @@ public class RadialSteamWave : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var m_Colliders = Physics2D.OverlapCircleAll(transform.position, rangeRadius);
-        if (m_Colliders.Length != 0)
+        var colliders = Physics2D.OverlapCircleAll(transform.position, rangeRadius);
+        if (colliders.Length != 0)
         {
-            for (int i = 0; i < m_Colliders.Length; i++)
+            for (int i = 0; i < colliders.Length; i++)
             {
-                if (m_Colliders[i].CompareTag("Enemy"))
+                if (colliders[i].CompareTag("Enemy"))
                 {
                     Debug.Log("Execute Steam Wave");
                     // 50 units per second along the enemy's local down, so an enemy's rotation
                     // sets the push direction.
-                    m_Colliders[i].gameObject.transform.Translate(-Vector3.up * (50 * Time.deltaTime), Space.Self);
+                    colliders[i].gameObject.transform.Translate(-Vector3.up * (50 * Time.deltaTime), Space.Self);
                 }
             }
         }

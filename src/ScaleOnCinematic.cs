@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ScaleOnCinematic : MonoBehaviour
 {
-    private Transform _gameObject;
+    private Transform _transform;
     private GameManager _gameManager;
     /// <summary>
     /// Starts at the enum default, so a first notification with that value is ignored.
@@ -14,7 +14,7 @@ public class ScaleOnCinematic : MonoBehaviour
 
     private void Awake()
     {
-        _gameObject = GetComponent<Transform>();
+        _transform = GetComponent<Transform>();
         _gameManager = GameManager.Instance;
     }
 
@@ -41,12 +41,12 @@ public class ScaleOnCinematic : MonoBehaviour
 
         if (state == GameState.Cinematic)
         {
-            _gameObject.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+            _transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
         }
 
         if (state == GameState.InGame)
         {
-            _gameObject.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+            _transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
         }
     }
 }

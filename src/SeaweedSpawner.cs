@@ -98,7 +98,7 @@ public class SeaweedSpawner : MonoBehaviour
 
     private void SpawnSeaweed()
     {
-        int seaweedPos = Random.Range(0, seaweeds.Count);
+        int seaweedIndex = Random.Range(0, seaweeds.Count);
 
         // Float Random.Range accepts reversed bounds, giving a value within ±5 on X and ±3 on Y
         // around the spawner.
@@ -112,7 +112,7 @@ public class SeaweedSpawner : MonoBehaviour
         Vector3 position =  new Vector3(xRandomPos, yRandomPos, 0);
         var randomRotation = Quaternion.Lerp(Random.rotation, transform.rotation, 0.5f);
         
-        var newSpawn =  Instantiate(seaweeds[seaweedPos], position, randomRotation);
+        var newSpawn =  Instantiate(seaweeds[seaweedIndex], position, randomRotation);
         seaweedsSave.Add(newSpawn);
         // Weeds become children, so they move with the spawner.
         newSpawn.transform.parent = transform;

@@ -18,7 +18,7 @@ public class SpawnManagerRepeat : MonoBehaviour
    private  float zPos;
    private  float startDelay ;
 
-   private Vector2 _fVector;
+   private Vector2 _spawnPosition;
    public RandomPos spawnPoint01;
    public RandomPos spawnPoint02;
    public RandomPos spawnPoint03;
@@ -130,8 +130,8 @@ public class SpawnManagerRepeat : MonoBehaviour
 
    private GameObject GetSpawnPoint(List<GameObject> points)
    {
-      var point = Random.Range(0, points.Count);
-      return points[point];
+      var pointIndex = Random.Range(0, points.Count);
+      return points[pointIndex];
      
    }
    
@@ -160,7 +160,7 @@ public class SpawnManagerRepeat : MonoBehaviour
          SetCurrentRound(_currentRound);
          
          _randSpawnPoint = GetSpawnPoint(pointPositionsToSpawn);
-         _fVector = _randSpawnPoint.GetComponent<RandomPos>().OrderPosition();
+         _spawnPosition = _randSpawnPoint.GetComponent<RandomPos>().OrderPosition();
 
       }
 
@@ -172,7 +172,7 @@ public class SpawnManagerRepeat : MonoBehaviour
          _currentRound = roundState.enemies;
          SetCurrentRound(_currentRound);
 
-         _fVector = spawnPoint02.OrderPosition();
+         _spawnPosition = spawnPoint02.OrderPosition();
       
       }
       
@@ -183,10 +183,10 @@ public class SpawnManagerRepeat : MonoBehaviour
          _currentRound = roundState.cinematic;
          SetCurrentRound(_currentRound);
 
-         _fVector = spawnPoint03.OrderPosition();
+         _spawnPosition = spawnPoint03.OrderPosition();
          var cinematicIndex = Random.Range(0, cinematicEnemies.Count);
          
-          var cinematicPos = new Vector3(_fVector.x, _fVector.y, zPos);
+          var cinematicPos = new Vector3(_spawnPosition.x, _spawnPosition.y, zPos);
          Instantiate(cinematicEnemies[cinematicIndex], cinematicPos, Quaternion.identity);
       }
       
@@ -194,13 +194,13 @@ public class SpawnManagerRepeat : MonoBehaviour
       if (_currentGameState != GameState.Cinematic)
       {
          // Outside both height bands the previous position and round are reused.
-         var position = new Vector3(_fVector.x, _fVector.y, zPos);
+         var position = new Vector3(_spawnPosition.x, _spawnPosition.y, zPos);
 
          if (_currentRound == roundState.fish)
          {
-            var gOs = Instantiate(enemies[0], position, Quaternion.identity);
-            _allCreatures.Add(gOs);
-            _allCreaturesUI.Add(gOs);
+            var newFish = Instantiate(enemies[0], position, Quaternion.identity);
+            _allCreatures.Add(newFish);
+            _allCreaturesUI.Add(newFish);
             return;
          }
       

@@ -83,7 +83,7 @@ public class WeaponControllerB : MonoBehaviour
     {
         _timeCounter += Time.deltaTime;
 
-        transform.rotation = RotateShip();
+        transform.rotation = RotateWeapon();
 
         // The counter resets only when a laser is fired, so holding the input fires once every 0.6
         // s.
@@ -95,7 +95,7 @@ public class WeaponControllerB : MonoBehaviour
         }
     }
 
-    private Quaternion RotateShip()
+    private Quaternion RotateWeapon()
     {
         //Cursor position
         var mousePosition = Mouse.current.position.ReadValue();
@@ -117,16 +117,16 @@ public class WeaponControllerB : MonoBehaviour
 
         // Orient the weapon to face mouse pointer position in the world 
 
-        var rotation2 = Quaternion.Euler(new Vector3(0f, 0f, angle + 90));
+        var desiredRotation = Quaternion.Euler(new Vector3(0f, 0f, angle + 90));
 
         // Slerp by deltaTime * playerSpeed moves a fraction of the remaining angle each frame, so
         // turning eases in instead of snapping; at 60 fps and speed 5 that is about 8% per frame.
-        var weaponRotation = Quaternion.Slerp(transform.rotation, rotation2, Time.deltaTime * playerSpeed);
+        var weaponRotation = Quaternion.Slerp(transform.rotation, desiredRotation, Time.deltaTime * playerSpeed);
 
         playerDirection = playerDirection.normalized;
 
         //this we as gonna apply to shooting: the weapon's up axis turned toward the mouse
-        playerDirection = rotation2 * Vector3.up;
+        playerDirection = desiredRotation * Vector3.up;
 
         // playerDirection uses the target rotation, while the returned rotation still lags behind
         // it.
@@ -148,19 +148,19 @@ public class WeaponControllerB : MonoBehaviour
     private void ShootLaser()
     {
         // Create position offset for laser start so we don't collide with weapoin itself
-        var _laserOffsetStartPos = transform.position; // start shoot position weapon
+        var laserStartPosition = transform.position; // start shoot position weapon
         // The barrel is the up axis, 90 degrees past the rotation's angle, so this is the barrel
         // direction in degrees for the cos and sin below.
         var weaponRotationAngle = transform.localEulerAngles.z + 90;
 
         // Offset of laserStartDistance along the barrel, e.g. angle 0 and distance 1 gives (1, 0)
         // before adding the weapon position.
-        _laserOffsetStartPos.x = (Mathf.Cos(weaponRotationAngle * Mathf.Deg2Rad) * laserStartDistance);
-        _laserOffsetStartPos.y = (Mathf.Sin(weaponRotationAngle * Mathf.Deg2Rad) * laserStartDistance);
+        laserStartPosition.x = (Mathf.Cos(weaponRotationAngle * Mathf.Deg2Rad) * laserStartDistance);
+        laserStartPosition.y = (Mathf.Sin(weaponRotationAngle * Mathf.Deg2Rad) * laserStartDistance);
 
         // controll shooting setpos 
-        _laserOffsetStartPos.x = transform.position.x + _laserOffsetStartPos.x;
-        _laserOffsetStartPos.y = transform.position.y + _laserOffsetStartPos.y;
+        laserStartPosition.x = transform.position.x + laserStartPosition.x;
+        laserStartPosition.y = transform.position.y + laserStartPosition.y;
 
         //Hearder Laser Rotation
         laser.rotation = Quaternion.Euler(0, 0, weaponRotationAngle);
@@ -191,6 +191,6 @@ public class WeaponControllerB : MonoBehaviour
 
 
         // The clone takes the weapon's rotation, not the laser rotation set above.
-        Instantiate(laser, _laserOffsetStartPos, transform.rotation);
+        Instantiate(laser, laserStartPosition, transform.rotation);
     }
 }
