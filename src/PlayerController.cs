@@ -294,10 +294,9 @@ public class PlayerController : MonoBehaviour
             var collisionNormal = hitInfo.normal;
             // Perpendicular turns the normal 90 degrees to give a direction along the rock face.
             var parallelToSurface = Vector2.Perpendicular(collisionNormal);
-            Vector2 dirN = _directionN;
             // Flips the tangent to point the same way as _directionN, so the ship slides on
             // instead of back.
-            if (Vector2.Dot(parallelToSurface, dirN) < 0)
+            if (Vector2.Dot(parallelToSurface, _directionN) < 0)
             {
                 parallelToSurface = -parallelToSurface;
             }

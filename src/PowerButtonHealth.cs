@@ -53,18 +53,17 @@ public class PowerButtonHealth : MonoBehaviour
 
     private void Update()
     {
-        // The 5 and 0.2 here are fixed, so the fill matches priceHeart only while it stays 5: 3
-        // fish show 60 percent.
-        if (fishMeter.GetFishScore() < 5)
+        // The 0.2 here is fixed, so the fill matches priceHeart only while it stays 5: 3 fish show
+        // 60 percent.
+        if (fishMeter.GetFishScore() < priceHeart)
         {
             var targetFill = fishMeter.GetFishScore() * 0.2f;
             // Moves a deltaTime share of the gap each frame, so the fill eases in instead of
             // jumping.
-            var fillOp = Mathf.Lerp(healthButtonSlider.fillAmount, targetFill, Time.deltaTime);
-            healthButtonSlider.fillAmount = fillOp;
+            healthButtonSlider.fillAmount = Mathf.Lerp(healthButtonSlider.fillAmount, targetFill, Time.deltaTime);
         }
 
-        if (fishMeter.GetFishScore() >= 5)
+        if (fishMeter.GetFishScore() >= priceHeart)
         {
             healthButtonSlider.fillAmount = 1;
         }

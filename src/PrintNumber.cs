@@ -60,7 +60,7 @@ public class PrintNumber : MonoBehaviour
     void Print()
     {
         textDisplay.text = _numberString;
-        Debug.Log($"{_numberString}");
+        Debug.Log(_numberString);
     }
 
     public void OnUpdateNumber()

@@ -96,7 +96,7 @@ public class ScriptAnimateSteins : MonoBehaviour
             }
 
             // Always true once poisoned, since the counter only grows from zero.
-            if (_timeCounter > 00)
+            if (_timeCounter > 0)
             {
                 // Alpha rises 0.4 per second up to about 0.5, so the first image takes roughly a
                 // second to reach 0.4.

@@ -47,7 +47,7 @@ public class ShowOnCinematic : MonoBehaviour
         // Other states leave both controllers as they are.
         if (_currentState == GameState.Cinematic)
         {
-            transform.position = startPointCinematic.transform.position;
+            transform.position = startPointCinematic.position;
             _moveCinematic.enabled = true;
             _playerController.enabled = false;
             

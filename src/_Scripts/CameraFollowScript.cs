@@ -54,7 +54,7 @@ namespace _Scripts
             if (target != null )
             {
                 // Places the main camera level with the target, so play opens without a glide in.
-                _camera.transform.position = new Vector3(target.position.x,target.transform.position.y,-10);
+                _camera.transform.position = new Vector3(target.position.x,target.position.y,-10);
 
             }
         }
