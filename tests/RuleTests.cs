@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, and the program's command loop.</summary>
+/// <summary>The rules the gameplay rests on, and the program's command loop.</summary>
 public class RuleTests
 {
     [Fact]

@@ -5,8 +5,8 @@ using UnityEngine.Playables;
 using UnityEngine.Rendering.Universal;
 using Xunit;
 
-/// <summary>One test a job, driven through the program's scene by keys, mouse, clicks and frames.</summary>
-public class JobTests
+/// <summary>The game's features, each driven through the program's scene by keys, mouse, clicks and frames.</summary>
+public class GameplayTests
 {
     private static PlayerController Player(Game game) => game.Ship.GetComponent<PlayerController>();
 
